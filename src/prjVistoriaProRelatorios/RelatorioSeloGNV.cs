@@ -1,8 +1,8 @@
 using System.Drawing.Printing;
-using VistoriaProUteis;
-using VistoriaProNegocio;
+using VistoriaPro.OIC.Uteis;
+using VistoriaPro.OIC.Negocio;
 using Microsoft.Reporting.WinForms;
-using UGC.Comum.Negocio.Dominio;
+using ZALDENEX.Comum.Negocio.Dominio;
 using VistoriaPro.OIC;
 using VistoriaPro.OIC.Negocio;
 

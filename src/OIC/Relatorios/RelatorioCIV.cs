@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
-using UGC.Comum.Negocio.Dominio;
+using ZALDENEX.Comum.Negocio.Dominio;
 
 namespace VistoriaPro.OIC.Relatorios
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GeradorCpsvDominio;
 using GeradorCpsvHtml;
-using UGC.Comum.Negocio.Dominio;
+using ZALDENEX.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 
 namespace VistoriaPro.OIC.Relatorios

@@ -1,4 +1,3 @@
-using GeradorDAERRSDominio;
 using Microsoft.Reporting.WinForms;
 using System.Globalization;
 using VistoriaPro.OIC.Negocio;

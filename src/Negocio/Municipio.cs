@@ -1,0 +1,13 @@
+namespace VistoriaPro.OIC.Negocio
+{
+    public class Municipio
+    {
+        public string Nome { get; set; }
+        public UF UF { get; set; }
+
+        public override string ToString()
+        {
+            return this.Nome;
+        }
+    }
+}

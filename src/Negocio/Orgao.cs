@@ -1,0 +1,19 @@
+namespace VistoriaPro.OIC.Negocio
+{
+    /// <summary>
+    /// O organismo de inspeção que usa o programa, que ele preenche ao iniciar.
+    /// </summary>
+    public class Orgao
+    {
+        private static readonly Orgao _instancia = new Orgao();
+
+        public static Orgao Instancia
+        {
+            get { return _instancia; }
+        }
+
+        public string NomeFantasia { get; set; }
+        public string Telefone { get; set; }
+        public Municipio Municipio { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VistoriaPro.OIC.Negocio
+{
+    public class UF
+    {
+        public string Sigla { get; set; }
+    }
+}
