@@ -8,9 +8,9 @@ using Xunit;
 
 namespace VistoriaPro.OIC.Relatorios.Tests
 {
-    public class RelatorioSeloTests
+    public class RelatoriosTests
     {
-        public RelatorioSeloTests()
+        public RelatoriosTests()
         {
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("pt-BR");
         }
