@@ -15,5 +15,11 @@ namespace VistoriaPro.OIC.Negocio
         public string NomeFantasia { get; set; }
         public string Telefone { get; set; }
         public Municipio Municipio { get; set; }
+        public string RazaoSocial { get; set; }
+        public string CNPJ { get; set; }
+        public string Endereco { get; set; }
+        public string CEP { get; set; }
+        public string Email { get; set; }
+        public int NumeroOIASV { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace VistoriaPro.OIC.Negocio
 {
     /// <summary>
@@ -13,5 +15,37 @@ namespace VistoriaPro.OIC.Negocio
         }
 
         public bool MostrarTelefoneITLSeloGNV { get; set; }
+
+        public Image Logo { get; set; }
+        public string TextoLogoInmetro { get; set; }
+        public string IdentificacaoOIACI { get; set; }
+        public bool UsarNumeracaoUnicaCI { get; set; }
+        public bool IncluirDataNumeroCI { get; set; }
+        public string PrefixoNumeroCI { get; set; }
+        public string SufixoNumeroCI { get; set; }
+        public bool UnidadeToneladaCI { get; set; }
+        public bool ExibirNDPBTCMTLotacaoTara { get; set; }
+        public int CodTabelaReinspecaoCI { get; set; }
+        public string TextoCIConforme { get; set; }
+        public string DeclaracaoRecebimentoRNCCI { get; set; }
+        public bool MostarDadosAnterioresRNCCI { get; set; }
+        public bool ExibirReprovadoRNC { get; set; }
+        public bool ExibirNumeroCSVNoCIReprovado { get; set; }
+        public bool ExibirFrenagemCompletaCI { get; set; }
+        public bool MostrarSimboloInmetroRNCCI { get; set; }
+        public bool MostrarComponentesGNVCI { get; set; }
+        public bool MostrarDataAprovacaoCI { get; set; }
+        public bool MostrarDataValidadeCI { get; set; }
+        public bool MostrarDeclaracaoRecebimentoCI { get; set; }
+        public bool MostrarEnderecoProprietarioCI { get; set; }
+        public bool MostrarProximaInspecaoGNVCI { get; set; }
+        public bool MostrarReinspecaoRNCCI { get; set; }
+        public bool MostrarRotacaoAnaliseGasesCI { get; set; }
+        public bool SuprimirCAGNCI { get; set; }
+        public bool SuprimirFotoCINaoConforme { get; set; }
+        public bool SuprimirFotosAdicionaisCI { get; set; }
+        public bool SuprimirGNVCINaoConforme { get; set; }
+        public bool SuprimirMedicoesCINaoConforme { get; set; }
+        public bool SuprimirNFCI { get; set; }
     }
 }
