@@ -33,8 +33,11 @@ namespace VistoriaPro.OIC.Negocio
         public string Email { get; set; }
 
         public InspecaoVeiculo Veiculo { get; set; }
+        public string RENAVAM { get; set; }
         public List<InspecaoTeste> Todos { get; set; } = new List<InspecaoTeste>();
         public List<InspecaoFoto> Fotos { get; set; } = new List<InspecaoFoto>();
+        public List<InspecaoEdicao> Edicoes { get; set; } = new List<InspecaoEdicao>();
+        public InspecaoEdicao EdicaoAtual { get; set; }
 
         /// <summary>
         /// A foto do tipo com esse nome (sem distinguir maiúsculas), ou nenhum byte quando não há.

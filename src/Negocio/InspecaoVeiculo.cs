@@ -21,6 +21,8 @@ namespace VistoriaPro.OIC.Negocio
         public decimal CMT { get; set; }
         public decimal Tara { get; set; }
         public string NumeroNF { get; set; }
+        public UF UF { get; set; }
+        public int NumeroEixos { get; set; }
     }
 
     public class TipoVeiculo : Entidade
