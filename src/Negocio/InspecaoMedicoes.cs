@@ -34,6 +34,9 @@ namespace VistoriaPro.OIC.Negocio
         public decimal? Medicao10 { get; set; }
         public decimal? Media { get; set; }
         public string Resultado { get; set; }
+
+        public decimal? Maximo { get; set; }
+        public bool PrimeiraMedicao { get; set; }
     }
 
     public class InspecaoLinhaMecanizada

@@ -27,6 +27,7 @@ namespace VistoriaPro.OIC.Negocio
 
     public class TipoVeiculo : Entidade
     {
+        public GrupoVeiculo Grupo { get; set; }
     }
 
     public class Combustivel : Entidade

@@ -21,5 +21,7 @@ namespace VistoriaPro.OIC.Negocio
         public string CEP { get; set; }
         public string Email { get; set; }
         public int NumeroOIASV { get; set; }
+
+        public int? NumeroOIAIV { get; set; }
     }
 }

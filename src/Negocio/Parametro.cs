@@ -47,5 +47,23 @@ namespace VistoriaPro.OIC.Negocio
         public bool SuprimirGNVCINaoConforme { get; set; }
         public bool SuprimirMedicoesCINaoConforme { get; set; }
         public bool SuprimirNFCI { get; set; }
+
+        public bool ExibirMesAbreviadoCIVCIPP { get; set; }
+        public bool MostrarDiaDataVencimentoCIVCIPP { get; set; }
+        public bool MostrarAssinaturaClienteRNCCIV { get; set; }
+        public bool MostrarAssinaturaInspetorVersoCIV { get; set; }
+        public bool MostrarAssinaturaRTVersoCIV { get; set; }
+        public bool MostrarDianteiraCIV { get; set; }
+        public bool MostrarFotoChassiVersoCIV { get; set; }
+        public bool MostrarFotoVersoCIV { get; set; }
+        public bool MostrarProcedimentoFrenteCIV { get; set; }
+        public decimal MargemEsquerdaCIVFrente { get; set; }
+        public decimal MargemSuperiorCIVFrente { get; set; }
+        public decimal MargemTopoSegundaViaFrenteCIV { get; set; }
+        public decimal MargemEsquerdaCIVVerso { get; set; }
+        public decimal MargemSuperiorCIVVerso { get; set; }
+        public decimal MargemTopoSegundaViaVersoCIV { get; set; }
+        public decimal MargemEsquerdaGLP { get; set; }
+        public decimal MargemSuperiorGLP { get; set; }
     }
 }

@@ -11,6 +11,8 @@ using GeradorCIV;
 using GeradorCIV.Dominio;
 using GeradorSeloGLPCIPPDominio;
 using GeradorSeloGLPCIVDominio;
+using GrupoTeste = GeradorCIV.Dominio.GrupoTeste;
+using ItemTeste = GeradorCIV.Dominio.ItemTeste;
 
 namespace VistoriaPro.OIC.Relatorios
 {

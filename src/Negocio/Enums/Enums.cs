@@ -24,6 +24,14 @@ namespace VistoriaPro.OIC.Negocio.Enums
         SegurancaVeicular
     }
 
+    public enum TipoCIV
+    {
+        Classificacao,
+        Inicial,
+        Periodica,
+        Extraordinaria
+    }
+
     public enum TipoAnaliseGases
     {
         NaoSeAplica,
@@ -95,6 +103,17 @@ namespace VistoriaPro.OIC.Negocio.Enums
             {
                 { ResolucaoOpacidade.NaoSeAplica, "Não se aplica" },
                 { ResolucaoOpacidade.Conama418, "CONAMA 418/2009" }
+            };
+        }
+
+        public static Dictionary<TipoCIV, string> TiposCIV()
+        {
+            return new Dictionary<TipoCIV, string>
+            {
+                { TipoCIV.Classificacao, "CLASSIFICAÇÃO" },
+                { TipoCIV.Inicial, "INICIAL" },
+                { TipoCIV.Periodica, "PERIÓDICA" },
+                { TipoCIV.Extraordinaria, "EXTRAORDINÁRIA" }
             };
         }
     }

@@ -8,6 +8,8 @@ using System.Text;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
 using ZALDENEX.Comum.Negocio.Dominio;
+using GrupoTeste = GeradorCIV.Dominio.GrupoTeste;
+using ItemTeste = GeradorCIV.Dominio.ItemTeste;
 
 namespace VistoriaPro.OIC.Relatorios
 {
