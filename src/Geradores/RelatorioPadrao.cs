@@ -140,5 +140,14 @@ namespace VistoriaPro.OIC.Relatorios.Geradores
             public string Campo { get; private set; }
             public string Valor { get; private set; }
         }
+
+        /// <summary>
+        /// Os formulários com duas vias na folha: a margem do topo da segunda via é mais uma linha.
+        /// </summary>
+        internal static void Gerar(ReportViewer viewer, string titulo, object entrada, double margemEsquerda, double margemTopo, double margemTopoSegundaVia)
+        {
+            Gerar(viewer, titulo, entrada, margemEsquerda, margemTopo);
+            ((List<Linha>)viewer.LocalReport.DataSources[0].Value).Add(new Linha("MargemTopoSegundaVia", margemTopoSegundaVia.ToString()));
+        }
     }
 }

@@ -10,6 +10,7 @@ namespace VistoriaPro.OIC.Negocio
         public Teste Teste { get; set; }
         public ResultadoTeste Resultado { get; set; }
         public string Observacao { get; set; }
+        public string Disposicao { get; set; }
     }
 
     public class Teste
@@ -18,6 +19,7 @@ namespace VistoriaPro.OIC.Negocio
         public string Descricao { get; set; }
         public string Defeito { get; set; }
         public ItemTeste Item { get; set; }
+        public string ItemNorma { get; set; }
     }
 
     public class ItemTeste
@@ -25,6 +27,7 @@ namespace VistoriaPro.OIC.Negocio
         public int Codigo { get; set; }
         public string Nome { get; set; }
         public GrupoTeste Grupo { get; set; }
+        public string ItemNorma { get; set; }
     }
 
     public class GrupoTeste

@@ -59,6 +59,8 @@ namespace VistoriaPro.OIC.Negocio
     {
         public string Nome { get; set; }
         public string CREA { get; set; }
+        public bool AtivoCREA { get; set; }
+        public bool AtivoCFT { get; set; }
     }
 
     /// <summary>

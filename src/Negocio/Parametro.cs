@@ -47,5 +47,18 @@ namespace VistoriaPro.OIC.Negocio
         public bool SuprimirGNVCINaoConforme { get; set; }
         public bool SuprimirMedicoesCINaoConforme { get; set; }
         public bool SuprimirNFCI { get; set; }
+
+        public decimal? MargemEsquerdaCIPPFrente { get; set; }
+        public decimal? MargemSuperiorCIPPFrente { get; set; }
+        public double MargemSuperiorSegundaViaFrenteCIPP { get; set; }
+        public decimal? MargemEsquerdaCIPPVerso { get; set; }
+        public decimal? MargemSuperiorCIPPVerso { get; set; }
+        public double MargemSuperiorSegundaViaVersoCIPP { get; set; }
+        public bool MostrarNIEVVersoCIPP { get; set; }
+        public bool MostrarProprietarioVersoCIPP { get; set; }
+        public bool MostrarDescontaminacaoVersoCIPP { get; set; }
+        public bool AnularReinspecaoRNCCIPP { get; set; }
+        public bool MostrarCodigoItemRNCCIPP { get; set; }
+        public bool MostrarDiaDataVencimentoCIVCIPP { get; set; }
     }
 }

@@ -5,7 +5,6 @@ using Microsoft.Reporting.WinForms;
 using System.Windows.Forms;
 using GeradorCIPPDominio;
 using GeradorCIPP;
-using ZALDENEX.Comum.Negocio.Utils;
 using ZALDENEX.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
