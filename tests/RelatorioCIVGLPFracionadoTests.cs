@@ -83,16 +83,16 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("Titulo: CIV - Frente", frente);
             Assert.Contains("Left=20 Right=0 Top=40 Bottom=0", frente);
             Assert.Contains("Campo: MargemTopoSegundaVia | Valor: 150", frente);
-            Assert.Contains("Campo: CIV.DadosInspecao.Codigo | Valor: 4567", frente);
-            Assert.Contains("Campo: CIV.DadosInspecao.TipoInspecao | Valor: PERIÓDICA", frente);
-            Assert.Contains("Campo: CIV.DadosInspecao.DecalqueChassi | Valor: " + Environment.NewLine, frente);
-            Assert.Contains("Campo: CIV.DadosInspecao.FotoChassi | Valor: 2 bytes", frente);
+            Assert.Contains("Campo: DadosInspecao.Codigo | Valor: 4567", frente);
+            Assert.Contains("Campo: DadosInspecao.TipoInspecao | Valor: PERIÓDICA", frente);
+            Assert.Contains("Campo: DadosInspecao.DecalqueChassi | Valor: " + Environment.NewLine, frente);
+            Assert.Contains("Campo: DadosInspecao.FotoChassi | Valor: 2 bytes", frente);
             Assert.Contains("Left=24 Right=0 Top=44 Bottom=0", Texto(relatorio.Verso));
             Assert.Contains("Titulo: Relatório de Inspeção (CIV)", Texto(relatorio.Relatorio));
             Assert.Contains("Campo: Edicoes[0].Detalhamento | Valor: Cor corrigida", Texto(relatorio.Suplemento));
 
             Parametro.Instancia.MostrarFotoChassiVersoCIV = false;
-            Assert.Contains("Campo: CIV.DadosInspecao.DecalqueChassi | Valor: Decalque Chassi", Texto(CIV(inspecao).Frente));
+            Assert.Contains("Campo: DadosInspecao.DecalqueChassi | Valor: Decalque Chassi", Texto(CIV(inspecao).Frente));
         }
 
         [Fact]

@@ -187,12 +187,12 @@ namespace GeradorCIV
     {
         public void GeraCIV(ReportViewer viewer, Dominio.EntradaCIV entrada, double margemEsquerda, double margemTopo, decimal margemTopoSegundaVia)
         {
-            RelatorioPadrao.Gerar(viewer, "CIV - Frente", new { CIV = entrada, MargemTopoSegundaVia = margemTopoSegundaVia }, margemEsquerda, margemTopo);
+            RelatorioPadrao.Gerar(viewer, "CIV - Frente", entrada, margemEsquerda, margemTopo, (double)margemTopoSegundaVia);
         }
 
         public void GeraCIVVerso(ReportViewer viewer, Dominio.EntradaCIV entrada, double margemEsquerda, double margemTopo, decimal margemTopoSegundaVia)
         {
-            RelatorioPadrao.Gerar(viewer, "CIV - Verso", new { CIV = entrada, MargemTopoSegundaVia = margemTopoSegundaVia }, margemEsquerda, margemTopo);
+            RelatorioPadrao.Gerar(viewer, "CIV - Verso", entrada, margemEsquerda, margemTopo, (double)margemTopoSegundaVia);
         }
 
         public void GeraRNC(ReportViewer viewer, Dominio.EntradaCIV entrada)

@@ -25,7 +25,10 @@ namespace VistoriaPro.OIC.Relatorios.Geradores
             Carregar(relatorio, titulo, Linhas(entrada));
         }
 
-        internal static void Gerar(ReportViewer viewer, string titulo, object entrada, double margemEsquerda, double margemTopo)
+        /// <summary>
+        /// Nos formulários com duas vias na folha, a margem do topo da segunda via é mais uma linha.
+        /// </summary>
+        internal static void Gerar(ReportViewer viewer, string titulo, object entrada, double margemEsquerda, double margemTopo, double? margemTopoSegundaVia = null)
         {
             PageSettings pagina = viewer.GetPageSettings();
             pagina.Margins = new Margins(Centesimos(margemEsquerda), 0, Centesimos(margemTopo), 0);
@@ -34,6 +37,8 @@ namespace VistoriaPro.OIC.Relatorios.Geradores
             List<Linha> linhas = Linhas(entrada);
             linhas.Add(new Linha("MargemEsquerda", margemEsquerda.ToString()));
             linhas.Add(new Linha("MargemTopo", margemTopo.ToString()));
+            if (margemTopoSegundaVia.HasValue)
+                linhas.Add(new Linha("MargemTopoSegundaVia", margemTopoSegundaVia.ToString()));
             Carregar(viewer.LocalReport, titulo, linhas);
         }
 

@@ -23,5 +23,6 @@ namespace VistoriaPro.OIC.Negocio
         public int NumeroOIASV { get; set; }
 
         public int? NumeroOIAIV { get; set; }
+        public int? NumeroOIAPP { get; set; }
     }
 }

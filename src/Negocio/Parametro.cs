@@ -65,5 +65,16 @@ namespace VistoriaPro.OIC.Negocio
         public decimal MargemTopoSegundaViaVersoCIV { get; set; }
         public decimal MargemEsquerdaGLP { get; set; }
         public decimal MargemSuperiorGLP { get; set; }
+        public decimal? MargemEsquerdaCIPPFrente { get; set; }
+        public decimal? MargemSuperiorCIPPFrente { get; set; }
+        public double MargemSuperiorSegundaViaFrenteCIPP { get; set; }
+        public decimal? MargemEsquerdaCIPPVerso { get; set; }
+        public decimal? MargemSuperiorCIPPVerso { get; set; }
+        public double MargemSuperiorSegundaViaVersoCIPP { get; set; }
+        public bool MostrarNIEVVersoCIPP { get; set; }
+        public bool MostrarProprietarioVersoCIPP { get; set; }
+        public bool MostrarDescontaminacaoVersoCIPP { get; set; }
+        public bool AnularReinspecaoRNCCIPP { get; set; }
+        public bool MostrarCodigoItemRNCCIPP { get; set; }
     }
 }
