@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using VistoriaPro.OIC.Negocio.Enums;
 
 namespace VistoriaPro.OIC.Negocio
@@ -18,6 +19,16 @@ namespace VistoriaPro.OIC.Negocio
         public string Descricao { get; set; }
         public string Defeito { get; set; }
         public ItemTeste Item { get; set; }
+
+        public int CodItem
+        {
+            get { return this.Item == null ? 0 : this.Item.Codigo; }
+        }
+
+        public int CodGrupo
+        {
+            get { return this.Item == null || this.Item.Grupo == null ? 0 : this.Item.Grupo.Codigo; }
+        }
     }
 
     public class ItemTeste
@@ -25,11 +36,13 @@ namespace VistoriaPro.OIC.Negocio
         public int Codigo { get; set; }
         public string Nome { get; set; }
         public GrupoTeste Grupo { get; set; }
+        public List<Teste> Testes { get; set; } = new List<Teste>();
     }
 
     public class GrupoTeste
     {
         public int Codigo { get; set; }
         public string Nome { get; set; }
+        public List<ItemTeste> Itens { get; set; } = new List<ItemTeste>();
     }
 }

@@ -47,6 +47,17 @@ namespace VistoriaPro.OIC.Negocio
             InspecaoFoto foto = this.Fotos.FirstOrDefault(f => f.TipoFoto != null && string.Equals(f.TipoFoto.Nome, nome, StringComparison.OrdinalIgnoreCase));
             return foto == null || foto.Foto == null ? new byte[0] : foto.Foto;
         }
+
+        public List<InspecaoVeiculoCaracteristica> Caracteristicas { get; set; } = new List<InspecaoVeiculoCaracteristica>();
+
+        /// <summary>
+        /// O responsável técnico, pelo nome que alguns relatórios usam.
+        /// </summary>
+        public Usuario Responsavel
+        {
+            get { return this.ResponsavelTecnico; }
+            set { this.ResponsavelTecnico = value; }
+        }
     }
 
     public class InspecaoFoto

@@ -1,3 +1,5 @@
+using System;
+
 namespace VistoriaPro.OIC.Negocio
 {
     /// <summary>
@@ -21,5 +23,9 @@ namespace VistoriaPro.OIC.Negocio
         public string CEP { get; set; }
         public string Email { get; set; }
         public int NumeroOIASV { get; set; }
+        public int? NumeroOIAIV { get; set; }
+        public int NumeroDescontaminador { get; set; }
+        public string Fax { get; set; }
+        public DateTime DataValidade { get; set; }
     }
 }

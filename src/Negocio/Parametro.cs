@@ -47,5 +47,10 @@ namespace VistoriaPro.OIC.Negocio
         public bool SuprimirGNVCINaoConforme { get; set; }
         public bool SuprimirMedicoesCINaoConforme { get; set; }
         public bool SuprimirNFCI { get; set; }
+
+        /// <summary>
+        /// O número do último Laudo de Inspeção Técnica (LIT) emitido.
+        /// </summary>
+        public int UltimoNumeroLIT { get; set; }
     }
 }

@@ -5,6 +5,7 @@ using VistoriaPro.OIC.Negocio;
 using GeradorDAERRS;
 using GeradorDAERRSDominio;
 using ZALDENEX.Comum.Negocio.Dominio;
+using InspecaoTeste = GeradorDAERRSDominio.InspecaoTeste;
 
 namespace VistoriaPro.OIC.Relatorios
 {

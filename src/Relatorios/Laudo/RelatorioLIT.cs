@@ -7,6 +7,8 @@ using ZALDENEX.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
 using NumeroRENAVAM = ZALDENEX.Comum.Negocio.Dominio.NumeroRENAVAM;
+using GrupoTeste = GeradorLaudoInspecaoTecnicaDominio.GrupoTeste;
+using ItemTeste = GeradorLaudoInspecaoTecnicaDominio.ItemTeste;
 
 namespace VistoriaPro.OIC.Relatorios 
 {
