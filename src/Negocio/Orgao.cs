@@ -1,3 +1,5 @@
+using System;
+
 namespace VistoriaPro.OIC.Negocio
 {
     /// <summary>
@@ -24,5 +26,8 @@ namespace VistoriaPro.OIC.Negocio
 
         public int? NumeroOIAIV { get; set; }
         public int? NumeroOIAPP { get; set; }
+        public int NumeroDescontaminador { get; set; }
+        public string Fax { get; set; }
+        public DateTime DataValidade { get; set; }
     }
 }

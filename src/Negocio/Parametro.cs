@@ -76,5 +76,9 @@ namespace VistoriaPro.OIC.Negocio
         public bool MostrarDescontaminacaoVersoCIPP { get; set; }
         public bool AnularReinspecaoRNCCIPP { get; set; }
         public bool MostrarCodigoItemRNCCIPP { get; set; }
+        /// <summary>
+        /// O número do último Laudo de Inspeção Técnica (LIT) emitido.
+        /// </summary>
+        public int UltimoNumeroLIT { get; set; }
     }
 }
