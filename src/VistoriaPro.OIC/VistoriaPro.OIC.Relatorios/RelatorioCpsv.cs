@@ -5,9 +5,7 @@ using GeradorCpsvHtml;
 using ZALDENEX.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using GrupoTeste = GeradorCpsvDominio.GrupoTeste;
-using Inspecao = GeradorCpsvDominio.Inspecao;
 using ItemTeste = GeradorCpsvDominio.ItemTeste;
-using Veiculo = GeradorCpsvDominio.Veiculo;
 
 namespace VistoriaPro.OIC.Relatorios
 {
