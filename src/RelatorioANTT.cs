@@ -4,7 +4,7 @@ using GeradorANTTDominio;
 using Microsoft.Reporting.WinForms;
 using ZALDENEX.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
-using VistoriaPro.OIC.Negocio.Util;
+using Teste = GeradorANTTDominio.Teste;
 
 namespace VistoriaPro.OIC.Relatorios {
     public class RelatorioANTT {

@@ -59,6 +59,7 @@ namespace VistoriaPro.OIC.Negocio
     {
         public string Nome { get; set; }
         public string CREA { get; set; }
+        public string CPF { get; set; }
     }
 
     /// <summary>

@@ -23,6 +23,8 @@ namespace VistoriaPro.OIC.Negocio
         public string NumeroNF { get; set; }
         public UF UF { get; set; }
         public int NumeroEixos { get; set; }
+        public Entidade Categoria { get; set; }
+        public string Motor { get; set; }
     }
 
     public class TipoVeiculo : Entidade

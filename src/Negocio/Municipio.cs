@@ -9,5 +9,10 @@ namespace VistoriaPro.OIC.Negocio
         {
             return this.Nome;
         }
+
+        public static implicit operator string(Municipio municipio)
+        {
+            return municipio == null ? null : municipio.Nome;
+        }
     }
 }

@@ -21,5 +21,6 @@ namespace VistoriaPro.OIC.Negocio
         public string CEP { get; set; }
         public string Email { get; set; }
         public int NumeroOIASV { get; set; }
+        public int Codigo { get; set; }
     }
 }

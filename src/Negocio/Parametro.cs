@@ -47,5 +47,6 @@ namespace VistoriaPro.OIC.Negocio
         public bool SuprimirGNVCINaoConforme { get; set; }
         public bool SuprimirMedicoesCINaoConforme { get; set; }
         public bool SuprimirNFCI { get; set; }
+        public string DeclaracaoCSVANTT { get; set; }
     }
 }

@@ -97,5 +97,44 @@ namespace VistoriaPro.OIC.Negocio.Enums
                 { ResolucaoOpacidade.Conama418, "CONAMA 418/2009" }
             };
         }
+
+        public static Dictionary<TipoCSV, string> TiposCSV()
+        {
+            Dictionary<TipoCSV, string> tipos = new Dictionary<TipoCSV, string>();
+            foreach (TipoCSV tipo in System.Enum.GetValues(typeof(TipoCSV)))
+                tipos[tipo] = VistoriaPro.OIC.Uteis.Enumeracao.ObterDescricao(tipo);
+            return tipos;
+        }
+
+        public static Dictionary<TipoMonta, string> TiposMonta()
+        {
+            return new Dictionary<TipoMonta, string>
+            {
+                { TipoMonta.Nenhuma, "Nenhuma" },
+                { TipoMonta.Pequena, "Pequena monta" },
+                { TipoMonta.Media, "Média monta" },
+                { TipoMonta.Grande, "Grande monta" }
+            };
+        }
+    }
+
+    public enum TipoCSV
+    {
+        [System.ComponentModel.Description("ALTERAÇÃO DE CARACTERÍSTICAS")]
+        AlteracaoCaracteristicas,
+        [System.ComponentModel.Description("SINISTRADO")]
+        Sinistrado,
+        [System.ComponentModel.Description("GNV INICIAL")]
+        GNVInicial,
+        [System.ComponentModel.Description("GNV PERIÓDICO")]
+        GNVPeriodico
+    }
+
+    public enum TipoMonta
+    {
+        Nenhuma,
+        Pequena,
+        Media,
+        Grande
     }
 }
