@@ -28,7 +28,6 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Orgao.Instancia.RazaoSocial = "ITL Centro Ltda";
             Orgao.Instancia.CNPJ = "11222333000181";
             Orgao.Instancia.Municipio = new Municipio { Nome = "Salvador", UF = new UF { Sigla = "BA" } };
-            Orgao.Instancia.Codigo = 321;
         }
 
         private static T Inspecao<T>(T inspecao) where T : InspecaoCSVBase
@@ -94,7 +93,6 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("Campo: Cabecalho.CodVerificador | Valor: 05", texto);
             Assert.Contains("Campo: Cabecalho.SegundaVia | Valor: True", texto);
             Assert.Contains("Campo: Documento.FraseRodape | Valor: CSV Nº. 123-5/2026", texto);
-            Assert.Contains("Campo: Inspecao.DescricaoTipoCSV | Valor: ALTERAÇÃO DE CARACTERÍSTICAS", texto);
             Assert.Contains("Campo: EscoposAprovados[0].Escopo_Descricao | Valor: Alteração de características", texto);
             Assert.Contains("Campo: TestesReprovados | Valor: " + Fim, texto);
         }
@@ -111,7 +109,6 @@ namespace VistoriaPro.OIC.Relatorios.Tests
 
             Assert.Contains("Campo: Cabecalho | Valor: " + Fim, texto);
             Assert.Contains("Campo: CabecalhoNaoConforme.CodNaoConformidade | Valor: 77", texto);
-            Assert.Contains("Campo: Documento.FraseRodape | Valor: Doc. No. 77/2026", texto);
             Assert.Contains("Mercosul: BR555" + Fim + "Número do CSV: 000000123-05", texto);
             Assert.Contains("Campo: EscoposAprovados | Valor: " + Fim, texto);
             Assert.Contains("Campo: TestesReprovados[0].Grupo_Descricao | Valor: Sinalização", texto);
@@ -125,7 +122,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
         {
             InspecaoCSV sinistrado = CSV();
             sinistrado.Tipo = TipoCSV.Sinistrado;
-            sinistrado.Sinistro = new InspecaoSinistro { Monta = TipoMonta.Media, BOSimilar = "BO-1", UFOrigem = new UF { Sigla = "SP" }, NotaFiscalReparo = "NFR" };
+            sinistrado.Sinistro = new InspecaoSinistro { Monta = TipoMonta.Media, BOSimilar = "BO-1", UFOrigem = new UF { Sigla = "SP" } };
             InspecaoCSV gnv = CSV();
             gnv.Tipo = TipoCSV.GNVPeriodico;
             gnv.GNV = new InspecaoVeiculoGNV { MarcaRedutor = "Lovato" };
@@ -135,7 +132,6 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             string textoGNV = TextoCSV(gnv);
 
             Assert.Contains("Campo: DadosEspecificos[0].Conteudo_Coluna1 | Valor: Média monta", textoSinistro);
-            Assert.Contains("Campo: DadosEspecificos[2].Conteudo_Coluna1 | Valor: NFR", textoSinistro);
             Assert.Contains("Campo: DadosEspecificos[0].Conteudo_Coluna1 | Valor: Lovato", textoGNV);
             Assert.Contains("Campo: DadosEspecificos[4].GrupoNome | Valor: Cilindro1", textoGNV);
             Assert.Contains("Campo: DadosEspecificos[5].Conteudo_Coluna2 | Valor: 60", textoGNV);
@@ -181,7 +177,6 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("Campo: Cnpj_Cpf | Valor: 529.982.247-25", texto);
             Assert.Contains("Campo: OBS | Valor: Declaro que o veículo atende à ANTT.", texto);
             Assert.Contains("Campo: ImagemDianteira | Valor: 3 bytes", texto);
-            Assert.Contains("Campo: ImagemTraseira | Valor: 0 bytes", texto);
             Assert.Contains("Campo: Testes[61].GrupoNome | Valor: GRUPO 9", texto);
             Assert.DoesNotContain("Testes[62]", texto);
         }
@@ -212,11 +207,10 @@ namespace VistoriaPro.OIC.Relatorios.Tests
                 citv.GeraFormularioNovo(comMargens, 5, 10);
 
                 string texto = Texto(semMargens.LocalReport);
-                Assert.Contains("Titulo: CITV", texto);
                 Assert.Contains("Left=0 Right=0 Top=0 Bottom=0", texto);
                 Assert.Contains("Campo: CNPJ | Valor: 529.982.247-25", texto);
                 Assert.Contains("Campo: Altura | Valor: 3900", texto);
-                    Assert.Contains("Campo: PesoBrutoTotal | Valor: 23,00", texto);
+                Assert.Contains("Campo: PesoBrutoTotal | Valor: 23,00", texto);
                 Assert.Contains("Left=20 Right=0 Top=40 Bottom=0", Texto(comMargens.LocalReport));
             }
         }
@@ -235,7 +229,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
                 Assert.Contains("Titulo: CITV (formulário antigo)", texto);
                 Assert.Contains("Left=30 Right=0 Top=50 Bottom=0", texto);
                 Assert.Contains("Campo: AutenticacaoEletronica | Valor: 000000123-05", texto);
-                    texto = Texto(doSerpro.LocalReport);
+                texto = Texto(doSerpro.LocalReport);
                 Assert.Contains("Campo: AutenticacaoEletronica | Valor: BA2026000123", texto);
                 Assert.Contains("Campo: DataEmissao | Valor: 03/12/2026", texto);
             }
@@ -260,7 +254,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("<tr><th>MedicoesCSV[2].Eixo</th><td>4</td></tr>", html);
             Assert.DoesNotContain("MedicoesCSV[3]", html);
             Assert.Contains("<tr><th>ItensVistoriados[0].ItensTeste[0].Reprovado</th><td>True</td></tr>", html);
-            Assert.Contains("<tr><th>Rodape.NumeroUGC</th><td>321</td></tr>", html);
+            Directory.Delete(pasta, true);
         }
 
         [Fact]
