@@ -72,6 +72,7 @@ namespace VistoriaPro.OIC.Negocio
         public string CREA { get; set; }
         public bool AtivoCREA { get; set; }
         public bool AtivoCFT { get; set; }
+        public string CPF { get; set; }
     }
 
     /// <summary>

@@ -29,5 +29,6 @@ namespace VistoriaPro.OIC.Negocio
         public int NumeroDescontaminador { get; set; }
         public string Fax { get; set; }
         public DateTime DataValidade { get; set; }
+        public int Codigo { get; set; }
     }
 }

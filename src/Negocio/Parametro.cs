@@ -80,5 +80,6 @@ namespace VistoriaPro.OIC.Negocio
         /// O número do último Laudo de Inspeção Técnica (LIT) emitido.
         /// </summary>
         public int UltimoNumeroLIT { get; set; }
+        public string DeclaracaoCSVANTT { get; set; }
     }
 }
