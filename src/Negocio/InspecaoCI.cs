@@ -20,18 +20,9 @@ namespace VistoriaPro.OIC.Negocio
         public int? AnoCSV { get; set; }
         public DateTime? DataAprovacao { get; set; }
         public string Renavam { get; set; }
-        public string ReferenciaModelo { get; set; }
         public string Modificacao { get; set; }
-        public string NomeCondutor { get; set; }
-        public string DocumentosReferencia { get; set; }
-        public Entidade EscopoAcreditacao { get; set; }
         public InspecaoVeiculo VeiculoAnterior { get; set; }
         public bool EGNV { get; set; }
-        public InspecaoVeiculoGNV GNV { get; set; }
-        public InspecaoAnaliseGases AnaliseGasesCL { get; set; }
-        public InspecaoAnaliseGases AnaliseGasesGNV { get; set; }
-        public InspecaoOpacidade Opacidade { get; set; }
-        public InspecaoLinhaMecanizada LinhaMecanizada { get; set; }
         public InspecaoFrenometro Frenometro { get; set; }
         public InspecaoFrenagemMotocicleta FrenagemMotocicleta { get; set; }
         public List<InspecaoTeste> TodosItensChecklist { get; set; }

@@ -13,27 +13,21 @@ namespace VistoriaPro.OIC.Negocio
         public bool Periodica { get; set; }
         public bool Reforma { get; set; }
         public bool Usado { get; set; }
-        public string PrefixoCIPP { get; set; }
-        public int? NumeroCIPP { get; set; }
         public string PrefixoCIPPAnterior { get; set; }
         /// <summary>Nenhum valor na primeira inspeção; zero quando o anterior não é conhecido.</summary>
         public int? NumeroCIPPAnterior { get; set; }
         public int NumeroRNC { get; set; }
-        public int? NumeroCIV { get; set; }
         public DateTime? DataProximaInspecao { get; set; }
         public Municipio CidadeConstrucao { get; set; }
         public List<InspecaoRetorno> Reinspecoes { get; set; } = new List<InspecaoRetorno>();
         public RTQ RTQ { get; set; }
-        public TipoEquipamento TipoEquipamento { get; set; }
         public bool NenhumRevestimento { get; set; }
         public string AplicadorRevestimentoInterno { get; set; }
         public string NumeroSerie { get; set; }
         public string CertificadoDescontaminacao { get; set; }
         public string DescontaminadorRegistrado { get; set; }
         public string ObservacaoRelatorio { get; set; }
-        public string ObservacaoRNC { get; set; }
         public string NomeCliente { get; set; }
-        public string NomeCondutor { get; set; }
         public Chassi Chassi { get; set; }
 
         /// <summary>A placa do veículo inspecionado.</summary>
@@ -44,7 +38,6 @@ namespace VistoriaPro.OIC.Negocio
 
         public string Fabricante { get; set; }
         public DateTime? DataConstrucao { get; set; }
-        public string Equipamento { get; set; }
         public string Lacre { get; set; }
         public int NumeroCompartimentos { get; set; }
         public List<GrupoProdutoPerigoso> Grupos { get; set; } = new List<GrupoProdutoPerigoso>();

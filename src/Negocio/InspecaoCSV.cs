@@ -11,7 +11,6 @@ namespace VistoriaPro.OIC.Negocio
     public abstract class InspecaoCSVBase : InspecaoVeicular
     {
         public TipoCSV Tipo { get; set; }
-        public InspecaoVeiculo VeiculoOriginal { get; set; }
         public InspecaoCITV CITV { get; set; }
         public InspecaoPesos Pesos { get; set; }
         public InspecaoMovelCSV InspecaoMovelCSV { get; set; }
@@ -27,7 +26,6 @@ namespace VistoriaPro.OIC.Negocio
         public int? NumeroNaoConformidade { get; set; }
         public int? NumeroAutorizacao { get; set; }
         public InspecaoSinistro Sinistro { get; set; }
-        public InspecaoVeiculoGNV GNV { get; set; }
         public List<Escopo> Escopos { get; set; } = new List<Escopo>();
 
         public bool CSVSinistrado

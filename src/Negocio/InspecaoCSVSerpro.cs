@@ -12,7 +12,6 @@ namespace VistoriaPro.OIC.Negocio
         public new DateTime? DataEmissao { get; set; }
         public Usuario InspetorCSV { get; set; }
         public Usuario ResponsavelTecnicoCSV { get; set; }
-        public InspecaoLinhaMecanizada LinhaMecanizada { get; set; }
         public List<InspecaoVeiculoCaracteristica> DadosEspecificos { get; set; } = new List<InspecaoVeiculoCaracteristica>();
         public List<EscopoCSV> Escopos { get; set; } = new List<EscopoCSV>();
     }

@@ -10,11 +10,7 @@ namespace VistoriaPro.OIC.Negocio
     {
         public string NumeroDescontaminacao { get; set; }
         public Placa Placa { get; set; }
-        public string Equipamento { get; set; }
-        public string NomeCondutor { get; set; }
         public string RGCondutor { get; set; }
-        public string DocumentosReferencia { get; set; }
-        public string ReferenciaModelo { get; set; }
         public string FraseAprovacao { get; set; }
         public string Declaracao1 { get; set; }
         public string Declaracao2 { get; set; }

@@ -8,7 +8,6 @@ namespace VistoriaPro.OIC.Negocio
     /// </summary>
     public abstract class InspecaoDetranBahia : InspecaoVeicular
     {
-        public InspecaoVeiculo VeiculoOriginal { get; set; }
         public decimal Comprimento { get; set; }
         public InspecaoMovel InspecaoMovel { get; set; } = new InspecaoMovel();
 

@@ -11,17 +11,10 @@ namespace VistoriaPro.OIC.Negocio
         public int? RelatorioNumeroInspecao { get; set; }
         public string NumeroLaudoAnterior { get; set; }
         public bool TipoCIV { get; set; }
-        public int? NumeroCIV { get; set; }
         public bool TipoCIPP { get; set; }
-        public int? NumeroCIPP { get; set; }
-        public Entidade TipoEquipamento { get; set; }
         public string FabricanteNome { get; set; }
         public DateTime? DataFabricacao { get; set; }
         public PostoInspecao PostoInspecao { get; set; }
-        public EscopoAcreditacao EscopoAcreditacao { get; set; }
-        public InspecaoOpacidade Opacidade { get; set; }
-        public InspecaoAnaliseGases AnaliseGasesCL { get; set; }
-        public InspecaoAnaliseGases AnaliseGasesGNV { get; set; }
 
         /// <summary>
         /// O número do relatório de inspeção como é impresso; vazio enquanto não há número.

@@ -11,8 +11,6 @@ namespace VistoriaPro.OIC.Negocio
         public Entidade Modalidade { get; set; }
         public string Prefixo { get; set; }
         public string CarroceriaOnibus { get; set; }
-        public string DocumentosReferencia { get; set; }
-        public string ReferenciaModelo { get; set; }
         public int DiasValidadeSTTGuarulhos { get; set; }
         public int DiasValidadeOrgaosGuarulhos { get; set; }
         public bool MostrarPrazosValidadeSTTGuarulhos { get; set; }

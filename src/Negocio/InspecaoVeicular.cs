@@ -38,6 +38,24 @@ namespace VistoriaPro.OIC.Negocio
         public List<InspecaoFoto> Fotos { get; set; } = new List<InspecaoFoto>();
         public List<InspecaoEdicao> Edicoes { get; set; } = new List<InspecaoEdicao>();
         public InspecaoEdicao EdicaoAtual { get; set; }
+        public List<InspecaoVeiculoCaracteristica> Caracteristicas { get; set; } = new List<InspecaoVeiculoCaracteristica>();
+
+        public string NomeCondutor { get; set; }
+        public string ReferenciaModelo { get; set; }
+        public string DocumentosReferencia { get; set; }
+        public EscopoAcreditacao EscopoAcreditacao { get; set; }
+        public InspecaoVeiculo VeiculoOriginal { get; set; }
+        public TipoEquipamento TipoEquipamento { get; set; }
+        public string Equipamento { get; set; }
+        public string PrefixoCIPP { get; set; }
+        public int? NumeroCIPP { get; set; }
+        public int? NumeroCIV { get; set; }
+        public string ObservacaoRNC { get; set; }
+        public InspecaoVeiculoGNV GNV { get; set; }
+        public InspecaoAnaliseGases AnaliseGasesCL { get; set; }
+        public InspecaoAnaliseGases AnaliseGasesGNV { get; set; }
+        public InspecaoOpacidade Opacidade { get; set; }
+        public InspecaoLinhaMecanizada LinhaMecanizada { get; set; }
 
         /// <summary>
         /// A foto do tipo com esse nome (sem distinguir maiúsculas), ou nenhum byte quando não há.
@@ -47,8 +65,6 @@ namespace VistoriaPro.OIC.Negocio
             InspecaoFoto foto = this.Fotos.FirstOrDefault(f => f.TipoFoto != null && string.Equals(f.TipoFoto.Nome, nome, StringComparison.OrdinalIgnoreCase));
             return foto == null || foto.Foto == null ? new byte[0] : foto.Foto;
         }
-
-        public List<InspecaoVeiculoCaracteristica> Caracteristicas { get; set; } = new List<InspecaoVeiculoCaracteristica>();
 
         /// <summary>
         /// O responsável técnico, pelo nome que alguns relatórios usam.
