@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Drawing;
 using VistoriaPro.OIC.Negocio.Enums;
 using VistoriaPro.OIC.Negocio.RG;
 
@@ -13,7 +12,7 @@ namespace VistoriaPro.OIC.Negocio
         public TipoCSV Tipo { get; set; }
         public InspecaoCITV CITV { get; set; }
         public InspecaoPesos Pesos { get; set; }
-        public InspecaoMovelCSV InspecaoMovelCSV { get; set; }
+        public InspecaoMovelCSV InspecaoMovelCSV { get; set; } = new InspecaoMovelCSV();
     }
 
     /// <summary>
@@ -104,13 +103,10 @@ namespace VistoriaPro.OIC.Negocio
     }
 
     /// <summary>
-    /// O que a inspeção móvel registra do veículo: o chassi lido e as fotos.
+    /// O que a inspeção móvel registra do veículo: as fotos e o chassi lido.
     /// </summary>
-    public class InspecaoMovelCSV
+    public class InspecaoMovelCSV : InspecaoMovel
     {
         public string Chassi { get; set; }
-        public Image FotoDianteira { get; set; }
-        public Image FotoTraseira { get; set; }
-        public Image FotoPanoramica { get; set; }
     }
 }
