@@ -19,12 +19,28 @@ namespace VistoriaPro.OIC.Negocio
         public int? DigitoVerificadorCSV { get; set; }
         public int? AnoCSV { get; set; }
         public DateTime? DataAprovacao { get; set; }
-        public string Renavam { get; set; }
         public string Modificacao { get; set; }
-        public InspecaoVeiculo VeiculoAnterior { get; set; }
         public bool EGNV { get; set; }
         public InspecaoFrenometro Frenometro { get; set; }
         public InspecaoFrenagemMotocicleta FrenagemMotocicleta { get; set; }
         public List<InspecaoTeste> TodosItensChecklist { get; set; }
+
+        /// <summary>
+        /// O RENAVAM, pelo nome que o RI usa.
+        /// </summary>
+        public string Renavam
+        {
+            get { return this.RENAVAM; }
+            set { this.RENAVAM = value; }
+        }
+
+        /// <summary>
+        /// O veículo original, pelo nome que o RI usa.
+        /// </summary>
+        public InspecaoVeiculo VeiculoAnterior
+        {
+            get { return this.VeiculoOriginal; }
+            set { this.VeiculoOriginal = value; }
+        }
     }
 }
