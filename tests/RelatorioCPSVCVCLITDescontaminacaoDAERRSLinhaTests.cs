@@ -124,7 +124,10 @@ namespace VistoriaPro.OIC.Relatorios.Tests
         public void LitMostraCadaItemEAsNaoConformidades()
         {
             Organismo();
-            InspecaoLIT lit = new InspecaoLIT { NumeroLIT = "15", Veiculo = Veiculo(), Todos = Testes(), Modalidade = new Entidade { Codigo = 9 } };
+            List<InspecaoTeste> todos = Testes();
+            ItemTeste volante = new ItemTeste { Codigo = 2, Nome = "Volante", Grupo = new GrupoTeste { Codigo = 5, Nome = "Direção" } };
+            todos.Add(new InspecaoTeste { Teste = new Teste { Codigo = 1, Descricao = "Folga do volante", Item = volante }, Resultado = ResultadoTeste.Reprovado });
+            InspecaoLIT lit = new InspecaoLIT { NumeroLIT = "15", Veiculo = Veiculo(), Todos = todos, Modalidade = new Entidade { Codigo = 9 } };
 
             using (ReportViewer viewer = new ReportViewer())
             {
@@ -134,8 +137,9 @@ namespace VistoriaPro.OIC.Relatorios.Tests
                 Assert.Contains("Titulo: Laudo de Inspeção Técnica", texto);
                 Contem(texto,
                     "NumeroLaudo | 15", "TipoModalidade | Taxi", "ItensInspecionados[0].ResultadoIten | Reprovado",
-                    "ItensInspecionados[1].ResultadoIten | Aprovado", "Inconformidades[0].Itens[1].NomeItem | Curso do pedal");
-                Assert.DoesNotContain("Farol", texto);
+                    "ItensInspecionados[1].ResultadoIten | Aprovado", "Inconformidades[0].Itens[1].NomeItem | Curso do pedal",
+                    "Inconformidades[0].Itens[1].Resultado | NC", "Inconformidades[1].Itens[0].NomeItem | Farol", "Inconformidades[1].Itens[0].Resultado | C",
+                    "Inconformidades[2].Itens[0].NomeItem | Folga do volante");
             }
         }
 

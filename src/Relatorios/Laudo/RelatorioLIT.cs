@@ -82,6 +82,7 @@ namespace VistoriaPro.OIC.Relatorios
 					grupoTeste.NomeGrupo = grupoItem.Item.Nome;
 					grupoTeste.Itens = new List<ItemTeste>();
 
+					dados.Inconformidades.Add(grupoTeste);
 
 					GrupoTeste grupoInc = new GrupoTeste();
 					grupoInc.CodGrupo = grupoItem.Item.Codigo;
