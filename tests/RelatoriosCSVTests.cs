@@ -125,6 +125,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             sinistrado.Sinistro = new InspecaoSinistro { Monta = TipoMonta.Media, BOSimilar = "BO-1", UFOrigem = new UF { Sigla = "SP" } };
             InspecaoCSV gnv = CSV();
             gnv.Tipo = TipoCSV.GNVPeriodico;
+            gnv.NumeroCSV = null;
             gnv.GNV = new InspecaoVeiculoGNV { MarcaRedutor = "Lovato" };
             gnv.GNV.Cilindros.Add(new InspecaoVeiculoCilindroGNV { Certificado = "C1", NumeroSerie = "NS1", CapacidadeVolumetrica = 60, Fabricacao = new DateTime(2020, 3, 1), ProximaRequalificacao = new DateTime(2030, 3, 1) });
 
@@ -136,6 +137,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("Campo: DadosEspecificos[4].GrupoNome | Valor: Cilindro1", textoGNV);
             Assert.Contains("Campo: DadosEspecificos[5].Conteudo_Coluna2 | Valor: 60", textoGNV);
             Assert.Contains("Campo: DadosEspecificos[6].Conteudo_Coluna2 | Valor: MAR/2030", textoGNV);
+            Assert.Contains("Mercosul: BR555" + Fim + "Cilindro NS1: próxima requalificação em 03/2030 (39 meses).", textoGNV);
             Assert.Contains("Campo: DadosEspecificos | Valor: " + Fim, TextoCSV(CSV()));
         }
 

@@ -236,6 +236,9 @@ namespace VistoriaPro.OIC.Relatorios
 
             if (numeroCsv == 0 && _inspecao.EGNV)
             {
+                if (!string.IsNullOrEmpty(observacao))
+                    observacao += Environment.NewLine;
+
                 observacao += _inspecao.GNV.ObservacaoRequalificacaoCilindros(_inspecao.DataInspecao, _inspecao.Observacao);
             }
 
