@@ -240,7 +240,7 @@ namespace VistoriaPro.OIC.Relatorios
                         {
                             ItemTeste itemTeste = new ItemTeste();
                             itemTeste.Cod_GrupoTeste = grupo.Codigo;
-                            itemTeste.CodigoTeste = grupo.Codigo.ToString();
+                            itemTeste.CodigoTeste = item.Codigo1;
                             itemTeste.Defeito = testes.Defeito;
                             itemTeste.NomeItem = testes.Descricao;
                             grupoTeste.ItensTeste.Add(itemTeste);
