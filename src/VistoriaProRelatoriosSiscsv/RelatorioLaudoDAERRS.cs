@@ -96,7 +96,7 @@ namespace VistoriaPro.OIC.Relatorios
 
             var listaInspecaoTeste = new List<InspecaoTeste>();
 
-            if (_inspecao.GruposTestes != null && _inspecao.GruposTestes[0] != null)
+            if (_inspecao.GruposTestes != null && _inspecao.GruposTestes.FirstOrDefault() != null)
             {
                 foreach (var itemTeste in _inspecao.GruposTestes[0].Itens.OrderBy(x => x.Codigo))
                     foreach (var itens in itemTeste.Testes.OrderBy(x => x.Codigo))
