@@ -39,8 +39,8 @@ namespace VistoriaPro.OIC.Relatorios
 			 * 
 			 */
 			dados.ItensInspecionados = new List<ItenInspecao>();
-			var itensInspecao = _inspecao
-								.Todos
+			var itensInspecao = (_inspecao
+								.Todos ?? new List<InspecaoTeste>())
 								.GroupBy(t => t.Teste.Item)
 								.Select(i => new { Item = i.Key, Testes = i });
 
@@ -235,6 +235,8 @@ namespace VistoriaPro.OIC.Relatorios
 			 */
 			bool terminouComErro = false;
 			var numeroLaudo = string.IsNullOrEmpty(_inspecao.NumeroLIT) || _inspecao.NumeroLIT == "0" ? InspecaoLIT.CarregarNumeroLIT(ref terminouComErro) : _inspecao.NumeroLIT.ToString();
+			if (terminouComErro)
+				return;
 			NumeroLIT = numeroLaudo;
 
 			dados.NumeroLaudo = numeroLaudo;
