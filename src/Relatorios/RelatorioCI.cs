@@ -152,7 +152,7 @@ namespace VistoriaPro.OIC.Relatorios
 
             bool suprimirFoto = !this._inspecao.Conforme && (!(!Parametro.Instancia.SuprimirFotoCINaoConforme && fotoTraseira != null) || fotoTraseira.Length == 0);
             bool suprimirFotoChassi = !((!Parametro.Instancia.SuprimirFotoCINaoConforme || this._inspecao.Conforme) && fotoChassi != null) || fotoChassi.Length == 0;
-            bool suprimirFotoDianteira = !(!Parametro.Instancia.SuprimirFotoCINaoConforme && fotoDianteira != null) || fotoDianteira.Length == 0;
+            bool suprimirFotoDianteira = !((!Parametro.Instancia.SuprimirFotoCINaoConforme || this._inspecao.Conforme) && fotoDianteira != null) || fotoDianteira.Length == 0;
 
             entrada.Inspecao.FotoChassi = fotoChassi;
             entrada.Inspecao.FotoTraseira = fotoTraseira;
@@ -237,7 +237,7 @@ namespace VistoriaPro.OIC.Relatorios
             string csv = (string.IsNullOrEmpty(numeroCSV) ? string.Empty : string.Format(", CSV nº {0}", numeroCSV));
             string gnv = (this._inspecao.EGNV && this._inspecao.GNV != null ? string.Format(", Selo GNV: {0}", FormatadorRelatorio.TrataCampoDocumento(this._inspecao.GNV.NumeroSelo)) : string.Empty);
             string reciboVeicular = "Declaro o recebimento do RI n° " + numeroCI + csv + gnv + ", referente à Inspeção Técnica realizada no veículo acima mencionado. E estou ciente que, em caso de perda, roubo ou extravio de qualquer um desses documentos, ou caso expire o prazo de 30 dias para usá-lo no DETRAN (quando aplicável), pagarei por nova Inspeção Técnica e da obrigatoriedade, quando aplicável, do Selo GNV junto aos documentos do veículo.";
-            string reciboRNC = (string.IsNullOrEmpty(Parametro.Instancia.DeclaracaoRecebimentoRNCCI) ? "Declaro o recebimento do Relatório de Inspeção nº #numeroCI##numeroCSV#, referente à Inspeção Técnica realizada no veículo acima mencionado. E estou ciente que, caso o prazo máximo de retorno seja ultrapassado, pagarei por nova Inspeção Técnica." : Parametro.Instancia.DeclaracaoRecebimentoRNCCI);
+            string reciboRNC = (string.IsNullOrEmpty(Parametro.Instancia.DeclaracaoRecebimentoRNCCI) ? "Declaro o recebimento do Relatório de Inspeção nº #numeroCI#" + csv + ", referente à Inspeção Técnica realizada no veículo acima mencionado. E estou ciente que, caso o prazo máximo de retorno seja ultrapassado, pagarei por nova Inspeção Técnica." : Parametro.Instancia.DeclaracaoRecebimentoRNCCI);
             reciboRNC = reciboRNC.Replace("#numeroCI#", numeroCI).Replace("#numeroCSV#", numeroCSV);
             string declaracaoRecebimento = (this._inspecao.Conforme ? reciboVeicular : reciboRNC);
             entrada.Inspecao.DeclaracaoRecebimento = declaracaoRecebimento;
