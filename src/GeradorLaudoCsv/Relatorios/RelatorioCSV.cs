@@ -447,13 +447,13 @@ namespace VistoriaPro.OIC.Relatorios
 
         private static string TrataTelefoneFaxEmail(string telefone, string fax, string email)
         {
-            if (telefone == string.Empty && fax == string.Empty && email == string.Empty)
+            if (string.IsNullOrEmpty(telefone) && string.IsNullOrEmpty(fax) && string.IsNullOrEmpty(email))
                 return "N/I";
 
-            var newTelEmail = telefone != string.Empty ? telefone : "";
-            newTelEmail += newTelEmail != string.Empty ? "/" : "";
+            var newTelEmail = !string.IsNullOrEmpty(telefone) ? telefone : "";
+            newTelEmail += newTelEmail != string.Empty && !string.IsNullOrEmpty(fax) ? "/" : "";
             newTelEmail += fax != string.Empty ? fax : "";
-            newTelEmail += newTelEmail != string.Empty ? "/" : "";
+            newTelEmail += newTelEmail != string.Empty && !string.IsNullOrEmpty(email) ? "/" : "";
             newTelEmail += email != string.Empty ? email : "";
 
             return newTelEmail;
