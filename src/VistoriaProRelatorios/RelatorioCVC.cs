@@ -217,7 +217,7 @@ namespace VistoriaPro.OIC.Relatorios
             nfi.NumberDecimalDigits = 2;
             nfi.NumberDecimalSeparator = ",";
 
-            return d.ToString(nfi);
+            return d.ToString("F", nfi);
         }
     }
 }
