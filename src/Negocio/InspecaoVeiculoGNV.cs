@@ -30,7 +30,7 @@ namespace VistoriaPro.OIC.Negocio
         {
             IEnumerable<string> linhas = from c in this.Cilindros
                                          let meses = c.MesesProximaRequalificacao(data)
-                                         select meses > 0
+                                         select meses >= 0
                                              ? string.Format("Cilindro {0}: próxima requalificação em {1:MM/yyyy} ({2} meses).", c.NumeroSerie, c.ProximaRequalificacao, meses)
                                              : string.Format("Cilindro {0}: requalificação vencida em {1:MM/yyyy}.", c.NumeroSerie, c.ProximaRequalificacao);
             return string.Join(Environment.NewLine, linhas.Where(l => observacao == null || !observacao.Contains(l)));
