@@ -24,6 +24,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             p.PrefixoNumeroCI = p.SufixoNumeroCI = p.DeclaracaoRecebimentoRNCCI = null;
             p.UnidadeToneladaCI = false;
             p.ExibirNDPBTCMTLotacaoTara = false;
+            p.SuprimirFotoCINaoConforme = false;
         }
 
         private static InspecaoCI Inspecao(bool conforme)
@@ -62,6 +63,8 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             inspecao.GNV = new InspecaoVeiculoGNV { NumeroSelo = "S-9" };
             inspecao.GNV.Cilindros.Add(new InspecaoVeiculoCilindroGNV { NumeroSerie = "C1", Fabricacao = new DateTime(2020, 1, 1), ProximaRequalificacao = new DateTime(2027, 6, 1) });
             inspecao.Opacidade = new InspecaoOpacidade { Media = 1.25m };
+            inspecao.Fotos.Add(new InspecaoFoto { TipoFoto = new Entidade { Nome = "Dianteira" }, Foto = new byte[] { 1 } });
+            Parametro.Instancia.SuprimirFotoCINaoConforme = true;
 
             string texto = Gerar(inspecao);
 
@@ -72,6 +75,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("Cilindro C1: próxima requalificação em 06/2027 (6 meses).", texto);
             Assert.Contains("Campo: Opacidade.Media | Valor: 1,25", texto);
             Assert.Contains("Campo: PropriedadesDocumento.SuprimirLinhaInspecao | Valor: True", texto);
+            Assert.Contains("Campo: PropriedadesDocumento.SuprimirFotoDianteira | Valor: False", texto);
             Assert.DoesNotContain("Inconformidades[0]", texto);
         }
 

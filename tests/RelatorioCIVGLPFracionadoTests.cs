@@ -168,6 +168,12 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Assert.Contains("Campo: DataInspecaoFormatado | Valor: 05/MAR/26", texto);
             Assert.Contains("Campo: DataFabricacaoFormatado | Valor: MAR/24", texto);
             Assert.Contains("Campo: PostoInspecao_Telefone | Valor: 75999998888", texto);
+
+            InspecaoGLPFracionado semFabricacao = GLP();
+            semFabricacao.DataFabricacao = null;
+            relatorio = new RelatorioGLPFracionado(semFabricacao, "GLP-CIV") { FrenteCIV = new ReportViewer() };
+            relatorio.GerarImpressaoCIV();
+            Assert.Contains("Campo: DataFabricacao | Valor: " + Environment.NewLine, Texto(relatorio.FrenteCIV));
         }
 
         [Fact]

@@ -92,7 +92,8 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             Contem(html,
                 "Certificado.TituloDocumento | Relatório de Não Conformidade", "Organismo.DataValidadePortaria | 30/06/2027",
                 "Proprietario.CPF_CNPJ | 529.982.247-25", "Proprietario.Cidade | FEIRA DE SANTANA", "Veiculo.NumeroEixos | 3",
-                "Veiculo.TipoVeiculoOriginal | ", "ItensReprovados[0].NomeGrupo | Freios", "ItensReprovados[0].ItensTeste[1].Defeito | Curso longo");
+                "Veiculo.TipoVeiculoOriginal | ", "ItensReprovados[0].NomeGrupo | Freios", "ItensReprovados[0].ItensTeste[1].Defeito | Curso longo",
+                "ItensReprovados[0].ItensTeste[2].CodigoTeste | 3.4");
         }
 
         [Fact]
@@ -132,6 +133,7 @@ namespace VistoriaPro.OIC.Relatorios.Tests
             using (ReportViewer viewer = new ReportViewer())
             {
                 Assert.Equal("15", new RelatorioLIT(lit, viewer).NumeroLIT);
+                Assert.Equal("16", new RelatorioLIT(new InspecaoLIT { NumeroLIT = "16", Veiculo = Veiculo(), Todos = null }, null).NumeroLIT);
 
                 string texto = Texto(viewer.LocalReport);
                 Assert.Contains("Titulo: Laudo de Inspeção Técnica", texto);
@@ -219,6 +221,10 @@ namespace VistoriaPro.OIC.Relatorios.Tests
                     "Organismo.ComplementoEnderecoOrganismo | 40000-000 - Salvador - BA", "Inspecao.NumeroCertificado | 000000123-45 / 2026",
                     "Inspecao.NomeEngenheiro | Ana Lima", "VeiculoCaracteristicas[0].Descricao | 1) Rampa: Elevatória;",
                     "InspecaoTeste[0].NomeTeste | Sulco");
+
+                laudo.GruposTestes.Clear();
+                new RelatorioLaudoDAERRS(laudo, viewer);
+                Assert.DoesNotContain("InspecaoTeste[0]", Texto(viewer.LocalReport));
             }
         }
 
