@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using GeradorANTT;
 using GeradorANTTDominio;
 using Microsoft.Reporting.WinForms;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using Teste = GeradorANTTDominio.Teste;
 

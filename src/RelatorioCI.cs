@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Reporting.WinForms;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
 using VistoriaPro.OIC.Uteis;

@@ -5,7 +5,7 @@ using Microsoft.Reporting.WinForms;
 using System.Windows.Forms;
 using GeradorCIPPDominio;
 using GeradorCIPP;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
 using InspecaoCIPP = VistoriaPro.OIC.Negocio.InspecaoCIPP;

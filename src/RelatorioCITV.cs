@@ -1,5 +1,5 @@
 using Microsoft.Reporting.WinForms;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 
 namespace VistoriaPro.OIC.Relatorios

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using GrupoTeste = GeradorCIV.Dominio.GrupoTeste;
 using ItemTeste = GeradorCIV.Dominio.ItemTeste;
 

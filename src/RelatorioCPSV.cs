@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GeradorCpsvDominio;
 using GeradorCpsvHtml;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using GrupoTeste = GeradorCpsvDominio.GrupoTeste;
 using ItemTeste = GeradorCpsvDominio.ItemTeste;

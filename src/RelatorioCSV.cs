@@ -7,7 +7,7 @@ using VistoriaPro.OIC.Negocio.RG;
 
 using VistoriaPro.OIC.Negocio.Enums;
 
-using FormatadorRelatorio = ZALDENEX.Comum.Negocio.Dominio.FormatadorRelatorio;
+using FormatadorRelatorio = UGC.Comum.Negocio.Dominio.FormatadorRelatorio;
 using Documento = GeradorCsvDominio.Documento;
 using InspecaoVeiculoCilindroGNV = VistoriaPro.OIC.Negocio.InspecaoVeiculoCilindroGNV;
 using ResultadoTeste = GeradorCsvDominio.ResultadoTeste;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VistoriaPro.OIC.Negocio;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using System.Drawing;
 using System.IO;
 using GeradorLaudoSiscsvNovoHtml;
@@ -44,7 +44,7 @@ namespace VistoriaPro.OIC.Relatorios
 
             csvSerpro.Proprietario = new GeradorLaudoSiscsvDominioNovo.Proprietario();
             csvSerpro.Proprietario.Nome = _inspecaoSerpro.Proprietario;
-            csvSerpro.Proprietario.CPF_CNPJ = string.IsNullOrEmpty(_inspecaoSerpro.CPF) ? ZALDENEX.Comum.Negocio.Dominio.NumeroCNPJ.Formatar(_inspecaoSerpro.CNPJ) : _inspecaoSerpro.CPF;
+            csvSerpro.Proprietario.CPF_CNPJ = string.IsNullOrEmpty(_inspecaoSerpro.CPF) ? UGC.Comum.Negocio.Dominio.NumeroCNPJ.Formatar(_inspecaoSerpro.CNPJ) : _inspecaoSerpro.CPF;
             csvSerpro.Proprietario.Municipio = _inspecaoSerpro.Municipio;
             csvSerpro.Proprietario.UF = _inspecaoSerpro.UF.Sigla;
 
@@ -182,7 +182,7 @@ namespace VistoriaPro.OIC.Relatorios
 
             csvSerpro.ResponsavelTecnicoCSV = new GeradorLaudoSiscsvDominioNovo.Usuario();
             csvSerpro.ResponsavelTecnicoCSV.NomeITL = Orgao.Instancia.NomeFantasia;
-            csvSerpro.ResponsavelTecnicoCSV.CNPJITL = ZALDENEX.Comum.Negocio.Dominio.NumeroCNPJ.Formatar(Orgao.Instancia.CNPJ);
+            csvSerpro.ResponsavelTecnicoCSV.CNPJITL = UGC.Comum.Negocio.Dominio.NumeroCNPJ.Formatar(Orgao.Instancia.CNPJ);
             if (_inspecaoSerpro.ResponsavelTecnicoCSV != null)
             {
                 csvSerpro.ResponsavelTecnicoCSV.NomeResponsavelTecnico = _inspecaoSerpro.ResponsavelTecnicoCSV.Nome;

@@ -1,7 +1,7 @@
 using GeradorCertificadoDescontaminacao;
 using GeradorCertificadoDescontaminacaoDominio;
 using Microsoft.Reporting.WinForms;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 
 namespace VistoriaPro.OIC.Relatorios

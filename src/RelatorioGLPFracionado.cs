@@ -6,7 +6,7 @@ using Microsoft.Reporting.WinForms;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
 using VistoriaPro.OIC.Relatorios;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using GeradorCIV;
 using GeradorCIV.Dominio;
 using GeradorSeloGLPCIPPDominio;

@@ -3,10 +3,10 @@ using System.Linq;
 using System.Windows.Forms;
 using GeradorLaudoInspecaoTecnicaDominio;
 using Microsoft.Reporting.WinForms;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC.Negocio;
 using VistoriaPro.OIC.Negocio.Enums;
-using NumeroRENAVAM = ZALDENEX.Comum.Negocio.Dominio.NumeroRENAVAM;
+using NumeroRENAVAM = UGC.Comum.Negocio.Dominio.NumeroRENAVAM;
 using GrupoTeste = GeradorLaudoInspecaoTecnicaDominio.GrupoTeste;
 using ItemTeste = GeradorLaudoInspecaoTecnicaDominio.ItemTeste;
 

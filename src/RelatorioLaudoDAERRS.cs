@@ -4,7 +4,7 @@ using Microsoft.Reporting.WinForms;
 using VistoriaPro.OIC.Negocio;
 using GeradorDAERRS;
 using GeradorDAERRSDominio;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using InspecaoTeste = GeradorDAERRSDominio.InspecaoTeste;
 
 namespace VistoriaPro.OIC.Relatorios

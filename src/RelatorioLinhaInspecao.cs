@@ -164,16 +164,16 @@ namespace VistoriaPro.OIC.Relatorios
         private GeradorLinhaInspecaoDominio.Entrada GerarEntrada()
         {
             GeradorLinhaInspecaoDominio.Entrada dados = new GeradorLinhaInspecaoDominio.Entrada();
-            dados.LogoEmpresa = ZALDENEX.Comum.Negocio.Dominio.FormatadorRelatorio.TrataImagem(Parametro.Instancia.Logo);
+            dados.LogoEmpresa = UGC.Comum.Negocio.Dominio.FormatadorRelatorio.TrataImagem(Parametro.Instancia.Logo);
             dados.NomeEmpresa = Orgao.Instancia.RazaoSocial;
 
-            string cnpj = ZALDENEX.Comum.Negocio.Dominio.NumeroCNPJ.Formatar(Orgao.Instancia.CNPJ);
+            string cnpj = UGC.Comum.Negocio.Dominio.NumeroCNPJ.Formatar(Orgao.Instancia.CNPJ);
             dados.CNPJEmpresa = String.Format("CNPJ: {0}", cnpj);
 
             string oiaIV = Orgao.Instancia.NumeroOIAIV.HasValue ? String.Format(" OIA-IV: {0}", Orgao.Instancia.NumeroOIAIV.Value.ToString().PadLeft(4, '0')) : String.Empty;
             string oiaSV = String.Format("OIA-SV: {0}", Orgao.Instancia.NumeroOIASV.ToString().PadLeft(4, '0'));
 
-            string cep = ZALDENEX.Comum.Negocio.Dominio.NumeroCEP.Formatar(Orgao.Instancia.CEP);
+            string cep = UGC.Comum.Negocio.Dominio.NumeroCEP.Formatar(Orgao.Instancia.CEP);
             dados.IdentificacaoEmpresa = oiaSV + oiaIV;
             dados.EnderecoEmpresa = String.Format("{0} {1}-{2} CEP: {3}",
                                                   Orgao.Instancia.Endereco,
@@ -181,16 +181,16 @@ namespace VistoriaPro.OIC.Relatorios
                                                   Orgao.Instancia.Municipio.UF.Sigla,
                                                   cep);
 
-            string fone = ZALDENEX.Comum.Negocio.Dominio.NumeroTelefone.Validar(Orgao.Instancia.Telefone) ?
-                new ZALDENEX.Comum.Negocio.Dominio.NumeroTelefone() { Valor = Orgao.Instancia.Telefone }.Formatar() :
+            string fone = UGC.Comum.Negocio.Dominio.NumeroTelefone.Validar(Orgao.Instancia.Telefone) ?
+                new UGC.Comum.Negocio.Dominio.NumeroTelefone() { Valor = Orgao.Instancia.Telefone }.Formatar() :
                 String.Empty;
 
             dados.ContatoEmpresa = String.Format("Email: {0} Fone: {1}", Orgao.Instancia.Email, fone);
 
              dados.TituloRelatorio = _dados.TituloRelatorio;
             dados.OrdemServico = _dados.OrdemServico;
-            dados.DataEmissao = ZALDENEX.Comum.Negocio.Dominio.FormatadorRelatorio.FormataDataHora(_dados.DataEmissao);
-            dados.DataInspecao = ZALDENEX.Comum.Negocio.Dominio.FormatadorRelatorio.FormataDataHora(_dados.DataInspecao);
+            dados.DataEmissao = UGC.Comum.Negocio.Dominio.FormatadorRelatorio.FormataDataHora(_dados.DataEmissao);
+            dados.DataInspecao = UGC.Comum.Negocio.Dominio.FormatadorRelatorio.FormataDataHora(_dados.DataInspecao);
             dados.Resultado = _dados.Resultado ? GeradorLinhaInspecaoDominio.Resultado.Aprovado : GeradorLinhaInspecaoDominio.Resultado.Reprovado;
 
             dados.Equipamento = new GeradorLinhaInspecaoDominio.Equipamento();

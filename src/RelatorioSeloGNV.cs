@@ -2,7 +2,7 @@ using System.Drawing.Printing;
 using VistoriaPro.OIC.Uteis;
 using VistoriaPro.OIC.Negocio;
 using Microsoft.Reporting.WinForms;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC;
 using VistoriaPro.OIC.Negocio;
 

@@ -1,7 +1,7 @@
 using System;
 using VistoriaPro.OIC.Negocio;
 using Xunit;
-using ZALDENEX.Comum.Negocio.Dominio;
+using UGC.Comum.Negocio.Dominio;
 
 namespace VistoriaPro.OIC.Relatorios.Tests
 {

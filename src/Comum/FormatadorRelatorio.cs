@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 
-namespace ZALDENEX.Comum.Negocio.Dominio
+namespace UGC.Comum.Negocio.Dominio
 {
     /// <summary>
     /// Formata os valores que os relatórios imprimem; chamado como método estático ou de extensão.

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Text;
 
-namespace ZALDENEX.Comum.Negocio.Dominio
+namespace UGC.Comum.Negocio.Dominio
 {
     /// <summary>
     /// O que os números de documento (CPF, CNPJ, CEP, telefone, RENAVAM) têm em comum.

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace ZALDENEX.Comum.Negocio.Dominio
+namespace UGC.Comum.Negocio.Dominio
 {
     /// <summary>
     /// CNPJ numérico ou alfanumérico (letras maiúsculas nas doze primeiras posições, dígitos verificadores numéricos).

@@ -1,4 +1,4 @@
-namespace ZALDENEX.Comum.Negocio.Dominio
+namespace UGC.Comum.Negocio.Dominio
 {
     public class NumeroTelefone
     {
