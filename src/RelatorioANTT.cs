@@ -25,17 +25,17 @@ namespace VistoriaPro.OIC.Relatorios {
        private void GeraDados(LocalReport localReport) {
           EntradaANTT entrada = new EntradaANTT();
 
-          entrada.LogoImagem = FormatadorRelatorio.TrataImagem(global::VistoriaPro.OIC.Negocio.Parametro.Instancia.Logo);
-          entrada.NomeFantasia = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.NomeFantasia;
-          entrada.RazaoSocial = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.RazaoSocial;
-          entrada.Cnpj = NumeroCNPJ.Formatar(global::VistoriaPro.OIC.Negocio.Orgao.Instancia.CNPJ);
-          entrada.MunicipioOrgao = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.Municipio.Nome;
-          entrada.UFOrgao = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.Municipio.UF.Sigla;
-          entrada.CepOrgao = new NumeroCEP() { Valor = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.CEP }.Formatar();
-          entrada.Email = FormatadorRelatorio.TrataCampoDocumento(global::VistoriaPro.OIC.Negocio.Orgao.Instancia.Email);
+          entrada.LogoImagem = FormatadorRelatorio.TrataImagem(Parametro.Instancia.Logo);
+          entrada.NomeFantasia = Orgao.Instancia.NomeFantasia;
+          entrada.RazaoSocial = Orgao.Instancia.RazaoSocial;
+          entrada.Cnpj = NumeroCNPJ.Formatar(Orgao.Instancia.CNPJ);
+          entrada.MunicipioOrgao = Orgao.Instancia.Municipio.Nome;
+          entrada.UFOrgao = Orgao.Instancia.Municipio.UF.Sigla;
+          entrada.CepOrgao = new NumeroCEP() { Valor = Orgao.Instancia.CEP }.Formatar();
+          entrada.Email = FormatadorRelatorio.TrataCampoDocumento(Orgao.Instancia.Email);
           entrada.Fax = string.Empty;
-          entrada.Telefone = new NumeroTelefone() { Valor = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.Telefone, }.Formatar();
-          entrada.EnderecoOrgao = global::VistoriaPro.OIC.Negocio.Orgao.Instancia.Endereco;
+          entrada.Telefone = new NumeroTelefone() { Valor = Orgao.Instancia.Telefone, }.Formatar();
+          entrada.EnderecoOrgao = Orgao.Instancia.Endereco;
 
           if (_inspecao != null) GerarEntrada(entrada, _inspecao); else GerarEntrada(entrada, _inspecaoSerpro);
 
@@ -47,7 +47,7 @@ namespace VistoriaPro.OIC.Relatorios {
 
        private static void GerarEntrada(EntradaANTT entrada, InspecaoCSV inspecao) {
           entrada.Placa = string.IsNullOrEmpty(inspecao.Veiculo.Placa) ? "ND" : inspecao.Veiculo.Placa.Valor;
-          entrada.Chassi = inspecao.Veiculo.Chassi ?? string.Empty; ;
+          entrada.Chassi = inspecao.Veiculo.Chassi ?? string.Empty;
           entrada.Tara = inspecao.Veiculo.Tara.TrataCampoDocumento();
           entrada.Pbt = inspecao.Veiculo.PBT.TrataCampoDocumento();
           entrada.Cmt = inspecao.Veiculo.CMT.TrataCampoDocumento();
@@ -70,7 +70,7 @@ namespace VistoriaPro.OIC.Relatorios {
           string email = inspecao.Email.TrataCampoDocumento();
 
           entrada.Proprietario = inspecao.Proprietario.TrataCampoDocumento();
-          entrada.Cnpj_Cpf = NumeroCPF.Validar((string)inspecao.CPF)
+          entrada.Cnpj_Cpf = NumeroCPF.Validar(inspecao.CPF)
               ? NumeroCPF.Formatar(inspecao.CPF)
               : NumeroCNPJ.Formatar(inspecao.CNPJ);
           entrada.Endereco = inspecao.Endereco.TrataCampoDocumento();
@@ -88,7 +88,7 @@ namespace VistoriaPro.OIC.Relatorios {
           entrada.DataInspecao = inspecao.DataInspecao.ToString("dd/MM/yyyy HH:mm");
           entrada.DataEmissao = inspecao.DataEmissao.ToString("dd/MM/yyyy HH:mm");
           entrada.DataVencimento = inspecao.DataVencimento.ToString("dd/MM/yyyy");
-          entrada.OBS = global::VistoriaPro.OIC.Negocio.Parametro.Instancia.DeclaracaoCSVANTT.TrataCampoDocumento();
+          entrada.OBS = Parametro.Instancia.DeclaracaoCSVANTT.TrataCampoDocumento();
           entrada.ResponsavelTecnco = inspecao.ResponsavelTecnico == null ? string.Empty : inspecao.ResponsavelTecnico.Nome;
           entrada.crea_responsavelTecnico = inspecao.ResponsavelTecnico == null? string.Empty: inspecao.ResponsavelTecnico.CREA.TrataCampoDocumento();
           entrada.Inspetor = inspecao.Inspetor == null ? string.Empty : inspecao.Inspetor.Nome;
@@ -101,7 +101,7 @@ namespace VistoriaPro.OIC.Relatorios {
 
        private static void GerarEntrada(EntradaANTT entrada, InspecaoCSVSerpro inspecao) {
           entrada.Placa = string.IsNullOrEmpty(inspecao.Veiculo.Placa) ? "ND" : inspecao.Veiculo.Placa.Valor;
-          entrada.Chassi = inspecao.Veiculo.Chassi ?? string.Empty; ;
+          entrada.Chassi = inspecao.Veiculo.Chassi ?? string.Empty;
           entrada.Tara = inspecao.Veiculo.Tara.TrataCampoDocumento();
           entrada.Pbt = inspecao.Veiculo.PBT.TrataCampoDocumento();
           entrada.Cmt = inspecao.Veiculo.CMT.TrataCampoDocumento();
@@ -124,7 +124,7 @@ namespace VistoriaPro.OIC.Relatorios {
           string email = inspecao.Email.TrataCampoDocumento();
 
           entrada.Proprietario = inspecao.Proprietario.TrataCampoDocumento();
-          entrada.Cnpj_Cpf = NumeroCPF.Validar((string)inspecao.CPF)
+          entrada.Cnpj_Cpf = NumeroCPF.Validar(inspecao.CPF)
               ? NumeroCPF.Formatar(inspecao.CPF)
               : NumeroCNPJ.Formatar(inspecao.CNPJ);
           entrada.Endereco = inspecao.Endereco.TrataCampoDocumento();
@@ -140,7 +140,7 @@ namespace VistoriaPro.OIC.Relatorios {
           if(inspecao.DataEmissao.HasValue)
             entrada.DataEmissao = inspecao.DataEmissao.Value.ToString("dd/MM/yyyy HH:mm");
           entrada.DataVencimento = inspecao.DataVencimento.ToString("dd/MM/yyyy");
-          entrada.OBS = global::VistoriaPro.OIC.Negocio.Parametro.Instancia.DeclaracaoCSVANTT.TrataCampoDocumento();
+          entrada.OBS = Parametro.Instancia.DeclaracaoCSVANTT.TrataCampoDocumento();
           entrada.ResponsavelTecnco = inspecao.ResponsavelTecnicoCSV == null ? string.Empty : inspecao.ResponsavelTecnicoCSV.Nome;
           entrada.crea_responsavelTecnico = inspecao.ResponsavelTecnicoCSV == null ? string.Empty : inspecao.ResponsavelTecnicoCSV.CREA.TrataCampoDocumento();
           entrada.Inspetor = inspecao.InspetorCSV == null ? string.Empty : inspecao.InspetorCSV.Nome;
