@@ -97,8 +97,7 @@ namespace VistoriaPro.OIC.Relatorios
             }
             catch (NullReferenceException)
             {
-                var excep = new ImagemInvalidaException();
-                throw excep;
+                throw new ImagemInvalidaException();
             }
 
             csvSerpro.MedicoesCSV = new List<GeradorLaudoSiscsvDominioNovo.MedicaoCSVSerpro>();

@@ -60,7 +60,7 @@ namespace VistoriaPro.OIC.Relatorios
                 CNPJ_CPF = (!string.IsNullOrEmpty(_inspecao.CNPJ)) ? NumeroCNPJ.Formatar(_inspecao.CNPJ) : NumeroCPF.Formatar(_inspecao.CPF),
                 NumeroChassi = _inspecao.Veiculo.Chassi,
                 NumeroRenavam = _inspecao.RENAVAM,
-                PlacaVeiculo = (string)_inspecao.Veiculo.Placa,
+                PlacaVeiculo = _inspecao.Veiculo.Placa,
                 DataFabricacao = _inspecao.DataFabricacao.FormataData(),
                 Fabricante = _inspecao.FabricanteNome,
                 TipoEspecie = _inspecao.Veiculo.Especie.Nome,
@@ -98,7 +98,7 @@ namespace VistoriaPro.OIC.Relatorios
                 CNPJ_CPF = (!string.IsNullOrEmpty(_inspecao.CNPJ)) ? NumeroCNPJ.Formatar(_inspecao.CNPJ) : NumeroCPF.Formatar(_inspecao.CPF),
                 NumeroChassi = _inspecao.Veiculo.Chassi,
                 NumeroRenavam = _inspecao.RENAVAM,
-                PlacaVeiculo = (string)_inspecao.Veiculo.Placa,
+                PlacaVeiculo = _inspecao.Veiculo.Placa,
                 DataFabricacao = _inspecao.DataFabricacao.FormataData(),
                 Fabricante = _inspecao.FabricanteNome,
                 TipoEspecie = _inspecao.Veiculo.Especie.Nome,
@@ -172,7 +172,7 @@ namespace VistoriaPro.OIC.Relatorios
             _civ.DadosVeiculo.Lotacao = _inspecao.Veiculo.CapacidadeCarga == 0 ? "ND" : _inspecao.Veiculo.CapacidadeCarga + "t";
             _civ.DadosVeiculo.MarcaModelo = _inspecao.Veiculo.Marca == null ? "ND" : _inspecao.Veiculo.Marca.Nome;
             _civ.DadosVeiculo.PBT = _inspecao.Veiculo.PBT == 0 ? "ND" : _inspecao.Veiculo.PBT + "t";
-            _civ.DadosVeiculo.Placa = !string.IsNullOrEmpty((string)_inspecao.Veiculo.Placa) ? _inspecao.Veiculo.Placa.Valor : (string.IsNullOrEmpty(_inspecao.Veiculo.NumeroNF) ? "SEM PLACA" : "NF " + _inspecao.Veiculo.NumeroNF);
+            _civ.DadosVeiculo.Placa = !string.IsNullOrEmpty(_inspecao.Veiculo.Placa) ? _inspecao.Veiculo.Placa.Valor : (string.IsNullOrEmpty(_inspecao.Veiculo.NumeroNF) ? "SEM PLACA" : "NF " + _inspecao.Veiculo.NumeroNF);
             _civ.DadosVeiculo.Potencia = _inspecao.Veiculo.Potencia + "cv";
             _civ.DadosVeiculo.Tara = _inspecao.Veiculo.Tara == 0 ? "ND" : _inspecao.Veiculo.Tara + "t";
             _civ.DadosVeiculo.Tipo = _inspecao.Veiculo.Tipo == null ? "ND" : _inspecao.Veiculo.Tipo.Nome;
@@ -190,12 +190,12 @@ namespace VistoriaPro.OIC.Relatorios
             var caracteres = new StringBuilder();
             for (var i = 0; i < 10; i++) caracteres.Append(stringBase);
 
-            var flagResolucao = caracteres.ToString();
+            var asteriscos = caracteres.ToString();
             var rgtec = string.Empty;
 
             if (_inspecao.EscopoAcreditacao != null) rgtec = _inspecao.EscopoAcreditacao.RegulamentoTecnico;
 
-            rgtec = rgtec + " " + flagResolucao;
+            rgtec = rgtec + " " + asteriscos;
 
             _civ.DadosInspecao.CIPP = _inspecao.TipoCIPP && _inspecao.NumeroCIPP.HasValue ? _inspecao.NumeroCIPP.Value.ToString() : string.Empty;
             _civ.DadosInspecao.CIV = _inspecao.TipoCIV && _inspecao.NumeroCIV.HasValue ? _inspecao.NumeroCIV.Value.ToString() : string.Empty;

@@ -234,7 +234,7 @@ namespace VistoriaPro.OIC.Relatorios
 			 * Inspeção
 			 */
 			bool terminouComErro = false;
-			var numeroLaudo = string.IsNullOrEmpty(_inspecao.NumeroLIT) || _inspecao.NumeroLIT == "0" ? InspecaoLIT.CarregarNumeroLIT(ref terminouComErro) : _inspecao.NumeroLIT.ToString();
+			var numeroLaudo = string.IsNullOrEmpty(_inspecao.NumeroLIT) || _inspecao.NumeroLIT == "0" ? InspecaoLIT.CarregarNumeroLIT(ref terminouComErro) : _inspecao.NumeroLIT;
 			if (terminouComErro)
 				return;
 			NumeroLIT = numeroLaudo;

@@ -1,6 +1,5 @@
 using System.Drawing.Printing;
 using VistoriaPro.OIC.Uteis;
-using VistoriaPro.OIC.Negocio;
 using Microsoft.Reporting.WinForms;
 using UGC.Comum.Negocio.Dominio;
 using VistoriaPro.OIC;

@@ -41,10 +41,10 @@ namespace VistoriaPro.OIC.Relatorios
                 //Getting and setting page margins
                 PageSettings ps = v.GetPageSettings();
                 ps.Margins = new Margins(
-                    int.Parse((Math.Round((double)(margemEsquerda / 0.25)).ToString())), 
-                    int.Parse((Math.Round((double)(margemDireita / 0.25)).ToString())),
-                    int.Parse((Math.Round((double)(margemTopo / 0.25)).ToString())),
-                    int.Parse((Math.Round((double)(margemInferior / 0.25)).ToString()))
+                    (int)Math.Round(margemEsquerda / 0.25), 
+                    (int)Math.Round(margemDireita / 0.25),
+                    (int)Math.Round(margemTopo / 0.25),
+                    (int)Math.Round(margemInferior / 0.25)
                     );
 
                 SetReportViewerProperties(v);
