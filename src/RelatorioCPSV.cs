@@ -217,7 +217,7 @@ namespace VistoriaPro.OIC.Relatorios
                                          {
                                              Codigo = grupo.Key.Codigo,
                                              Nome = item.Key.Nome,
-                                             Codigo1 = grupo.Key.Codigo + "." + item.Key.Codigo,
+                                             CodigoGrupoItem = grupo.Key.Codigo + "." + item.Key.Codigo,
                                              Teste = item.Select(c => new { c.Teste.Descricao, c.Teste.Defeito }).ToArray()
                                          }
                                      )
@@ -240,7 +240,7 @@ namespace VistoriaPro.OIC.Relatorios
                         {
                             ItemTeste itemTeste = new ItemTeste();
                             itemTeste.Cod_GrupoTeste = grupo.Codigo;
-                            itemTeste.CodigoTeste = item.Codigo1;
+                            itemTeste.CodigoTeste = item.CodigoGrupoItem;
                             itemTeste.Defeito = testes.Defeito;
                             itemTeste.NomeItem = testes.Descricao;
                             grupoTeste.ItensTeste.Add(itemTeste);
